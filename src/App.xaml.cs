@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace TwoToOnePokerGame
+{
+    public partial class App : Application
+    {
+
+    }
+}
