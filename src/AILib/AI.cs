@@ -41,10 +41,12 @@ namespace TwoToOnePokerGame.AILib {
             if (canPlayCards == null || canPlayCards.Count == 0)
                 return new List<PokerCard>();
 
-            // When the previous play came from a non-landlord partner and is worth more than 8,
-            // the AI passes instead of beating a teammate. Player.LastPlayer must be set before
-            // this runs.
-            if (!Player.LastPlayer.IsLord && lastPlayedCards.Count > 0) //判断上家是否不是地主
+            // When the play on the table came from the other peasant and is worth more than 8, a
+            // peasant passes instead of beating its teammate. The play is the seat before's if it
+            // played (PlayCards clears a passer's LastPlayedCards), else the one two seats back.
+            // Player.LastPlayer and Player.NextPlayer must be set before this runs.
+            GamePlayer playedBy = Player.LastPlayer.LastPlayedCards.Count > 0 ? Player.LastPlayer : Player.NextPlayer;
+            if (!Player.IsLord && !playedBy.IsLord && lastPlayedCards != null && lastPlayedCards.Count > 0) //判断出牌的是否是另一位农民
                 if (CardsHelper.ComparePokerValue(CommonLogic.GetCardsValue(lastPlayedCards), 8) == 1)//判断上家的牌值是否大于8
                     return new List<PokerCard>();
             //默认选择第一组牌出牌
@@ -130,7 +132,7 @@ namespace TwoToOnePokerGame.AILib {
 
                 int j = i;
                 //判断顺子
-                while (j < i + totalCount && j < (singleCards.Count - 1)) {
+                while (j < i + totalCount - 1 && j < (singleCards.Count - 1)) {
                     // Consecutive means consecutive raw enum values, not the game ranking that
                     // CompareCardsByValue sorts by. JudgeCards filters out any result that does
                     // not form a valid straight.
@@ -163,7 +165,7 @@ namespace TwoToOnePokerGame.AILib {
 
                 int j = i;
                 //判断连对
-                while (j < i + totalCount && j < (doubleCards.Count - 1)) {
+                while (j < i + totalCount / 2 - 1 && j < (doubleCards.Count - 1)) {
                     if (((int)doubleCards[j][0].Value + 1) != (int)doubleCards[j + 1][0].Value)
                         break;
                     j++;
@@ -193,7 +195,7 @@ namespace TwoToOnePokerGame.AILib {
 
                 int j = i;
                 //判断飞机
-                while (j < i + totalCount && j < (tribleCards.Count - 1)) {
+                while (j < i + totalCount / 3 - 1 && j < (tribleCards.Count - 1)) {
                     if (((int)tribleCards[j][0].Value + 1) != (int)tribleCards[j + 1][0].Value)
                         break;
                     j++;
