@@ -167,7 +167,7 @@ namespace TwoToOnePokerGame
             Random _random = new Random();
             // Loops over suit indices 0 to 4 and values 1 to 15, then filters the combinations
             // below.
-            for (int j = 0, key = 0, position = 0; j < 5; j++)
+            for (int j = 0, key = 0, position = _random.Next(54); j < 5; j++)
             {
                 for (int k = 1; k <= 15; k++)
                 {
