@@ -133,10 +133,10 @@ namespace TwoToOnePokerGame.AILib {
                 int j = i;
                 //判断顺子
                 while (j < i + totalCount - 1 && j < (singleCards.Count - 1)) {
-                    // Consecutive means consecutive raw enum values, not the game ranking that
-                    // CompareCardsByValue sorts by. JudgeCards filters out any result that does
-                    // not form a valid straight.
-                    if (((int)singleCards[j][0].Value + 1) != (int)singleCards[j + 1][0].Value)
+                    // Consecutive means consecutive raw enum values, King followed by Ace, not the
+                    // game ranking that CompareCardsByValue sorts by. JudgeCards filters out any
+                    // result that does not form a valid straight.
+                    if (((int)singleCards[j][0].Value % 13 + 1) != (int)singleCards[j + 1][0].Value)
                         break;
                     j++;
                 }
@@ -166,7 +166,7 @@ namespace TwoToOnePokerGame.AILib {
                 int j = i;
                 //判断连对
                 while (j < i + totalCount / 2 - 1 && j < (doubleCards.Count - 1)) {
-                    if (((int)doubleCards[j][0].Value + 1) != (int)doubleCards[j + 1][0].Value)
+                    if (((int)doubleCards[j][0].Value % 13 + 1) != (int)doubleCards[j + 1][0].Value)
                         break;
                     j++;
                 }
@@ -196,7 +196,7 @@ namespace TwoToOnePokerGame.AILib {
                 int j = i;
                 //判断飞机
                 while (j < i + totalCount / 3 - 1 && j < (tribleCards.Count - 1)) {
-                    if (((int)tribleCards[j][0].Value + 1) != (int)tribleCards[j + 1][0].Value)
+                    if (((int)tribleCards[j][0].Value % 13 + 1) != (int)tribleCards[j + 1][0].Value)
                         break;
                     j++;
                 }

@@ -201,12 +201,12 @@ namespace TwoToOnePokerGame.TwoOnOneLogic {
             if (resultArr[1] >= 5 && resultArr[2] == 0 && resultArr[3] == 0 && resultArr[4] == 0) {
                 //利用独立的指针，遍历数组
                 bool isValidDragon = true;
-                // Twos and values at King or above cannot appear inside a straight, and each value
-                // must be the previous raw value plus one.
+                // Twos and Aces cannot be followed inside a straight, and each value must be the
+                // previous raw value plus one, King followed by Ace.
                 for (int i = 0; i < cards.Count - 1; ++i) {
                     if (cards[i].Value == PokerValue.Two ||
-                        (int)cards[i].Value >= (int)PokerValue.King ||
-                        (int)cards[i].Value + 1 != (int)cards[i + 1].Value) {
+                        cards[i].Value == PokerValue.Ace ||
+                        (int)cards[i].Value % 13 + 1 != (int)cards[i + 1].Value) {
                         isValidDragon = false;
                         break;
                     }
@@ -219,11 +219,11 @@ namespace TwoToOnePokerGame.TwoOnOneLogic {
                 //利用独立的指针，遍历数组
                 bool isValidDragon = true;
                 // Compares the second card of each pair with the first card of the next pair,
-                // which checks that the pairs are consecutive.
+                // which checks that the pairs are consecutive, King followed by Ace.
                 for (int i = 1; i < cards.Count - 1; i += 2) {
                     if (cards[i].Value == PokerValue.Two ||
-                        (int)cards[i].Value >= (int)PokerValue.King ||
-                        (int)cards[i].Value + 1 != (int)cards[i + 1].Value) {
+                        cards[i].Value == PokerValue.Ace ||
+                        (int)cards[i].Value % 13 + 1 != (int)cards[i + 1].Value) {
                         isValidDragon = false;
                         break;
                     }
@@ -237,8 +237,8 @@ namespace TwoToOnePokerGame.TwoOnOneLogic {
                 bool isValidDragon = true;
                 for (int i = 2; i < cards.Count - 1; i += 3) {
                     if (cards[i].Value == PokerValue.Two ||
-                        (int)cards[i].Value >= (int)PokerValue.King ||
-                        (int)cards[i].Value + 1 != (int)cards[i + 1].Value) {
+                        cards[i].Value == PokerValue.Ace ||
+                        (int)cards[i].Value % 13 + 1 != (int)cards[i + 1].Value) {
                         isValidDragon = false;
                         break;
                     }
