@@ -54,6 +54,10 @@ namespace TwoToOnePokerGame
         /// 字面意思，连续Pass次数
         /// </summary>
         public int PassTimes = 0;
+        /// <summary>
+        /// 等待触发的计时器，开始新游戏时停止它
+        /// </summary>
+        private System.Windows.Threading.DispatcherTimer _pendingTimer = null;
         #endregion 变量定义
 
         public MainForm()
@@ -91,6 +95,9 @@ namespace TwoToOnePokerGame
         /// </summary>
         public void StartNewGame()
         {
+            // The previous game's pending callback would otherwise run beside the new chain.
+            if (_pendingTimer != null)
+                _pendingTimer.Stop();
             CurrentGameStatus = GameStatus.NewGame;
             GameStatusProcess();
         }
@@ -120,6 +127,7 @@ namespace TwoToOnePokerGame
                 SetPassText(Players.IndexOf(p), false);
             }
             SetPlayCardsButton(false);
+            SetElectLordButton(false);
             SetCurrentPlayer(null);
             // The old player objects are cleared above before being replaced, so cards they still
             // hold lose their selection and played state.
@@ -238,8 +246,10 @@ namespace TwoToOnePokerGame
             defaultDispatcherTimer.IsEnabled = false;
             // A DispatcherTimer keeps firing every interval until stopped, so every handler passed
             // here stops its sender timer first. An interval of 0 runs on the next dispatcher
-            // pass.
+            // pass. The game chain keeps one timer pending at a time, kept so StartNewGame can
+            // stop it.
             defaultDispatcherTimer.Tick += new EventHandler(handler.Invoke);
+            _pendingTimer = defaultDispatcherTimer;
             //启动
             defaultDispatcherTimer.Start();
         }
@@ -822,11 +832,14 @@ namespace TwoToOnePokerGame
             // Captured before InitializeGame replaces Players, because the index in the new list
             // would be meaningless.
             var currentPlayerIndex = this.Players.IndexOf(this.CurrentPlayer);
+            // The two peasants win together, so the human, as a peasant, also wins when the other
+            // peasant plays out first.
+            var isPeasantsWin = !this.CurrentPlayer.IsLord && !this.Players[1].IsLord;
             this.InitializeGame();
             // In the GamdOver state this does nothing. It returns at once, so the dialog below is
             // shown on the cleared table.
             GameStatusProcess();
-            if (currentPlayerIndex == 1)
+            if (currentPlayerIndex == 1 || isPeasantsWin)
             {
                 ShowWindow("FormWinGame", "你赢了！");
             }
