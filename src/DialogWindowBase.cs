@@ -1,7 +1,4 @@
-using WPF = System.Windows;
-using Windows = System.Windows;
-using Controls = System.Windows.Controls;
-using Media = System.Windows.Media;
+using System.Windows;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.TextFormatting;
@@ -14,7 +11,7 @@ namespace TwoToOnePokerGame
     /// </summary>
     public class DialogWindowBase : System.Windows.Window
     {
-        private WPF.Window _parentWindow;
+        private Window _parentWindow;
         private string _messageStr;
         public DialogWindowBase()
             : base()
