@@ -172,10 +172,10 @@ namespace TwoToOnePokerGame
             var cardPositions = new bool[54];
             for (int i = 0; i < 54; i++) cardPositions[i] = false;
 
-            Random _random = new Random();
+            Random random = new Random();
             // Loops over suit indices 0 to 4 and values 1 to 15, then filters the combinations
             // below.
-            for (int j = 0, key = 0, position = _random.Next(54); j < 5; j++)
+            for (int j = 0, key = 0, position = random.Next(54); j < 5; j++)
             {
                 for (int k = 1; k <= 15; k++)
                 {
@@ -183,7 +183,7 @@ namespace TwoToOnePokerGame
                     PokerValue pokerValue = (PokerValue)k;
                     // Keeps only 54 cards: the Joker suit is kept just for values 14 and 15, and
                     // every other suit just for values 1 to 13, giving 4 × 13 + 2.
-                    if ((suit == PokerSuit.Joker && (int)pokerValue <= 13) || (suit != PokerSuit.Joker && (int)pokerValue > 13))
+                    if ((suit == PokerSuit.Joker && pokerValue <= PokerValue.King) || (suit != PokerSuit.Joker && pokerValue > PokerValue.King))
                     {
                         continue;
                     }
@@ -194,7 +194,7 @@ namespace TwoToOnePokerGame
                         CanSelect = false,
                         HasResponse = false
                     };
-                    while (cardPositions[position]) position = _random.Next(54);
+                    while (cardPositions[position]) position = random.Next(54);
                     cards[position] = card;
                     cardPositions[position] = true;
                 }
@@ -248,7 +248,7 @@ namespace TwoToOnePokerGame
             // here stops its sender timer first. An interval of 0 runs on the next dispatcher
             // pass. The game chain keeps one timer pending at a time, kept so StartNewGame can
             // stop it.
-            defaultDispatcherTimer.Tick += new EventHandler(handler.Invoke);
+            defaultDispatcherTimer.Tick += handler;
             _pendingTimer = defaultDispatcherTimer;
             //启动
             defaultDispatcherTimer.Start();
@@ -265,15 +265,15 @@ namespace TwoToOnePokerGame
             var assemblyName = assembly.GetName().Name;
             // Resolves the dialog type by name inside this assembly. If no type has that name, or
             // it does not derive from DialogWindowBase, nothing is shown.
-            var winType = assembly.CreateInstance(assemblyName + @"." + windowName) as DialogWindowBase;
-            if (winType != null)
+            var dialog = assembly.CreateInstance(assemblyName + @"." + windowName) as DialogWindowBase;
+            if (dialog != null)
             {
                 // Dims the main window while the modal dialog is open. ShowDialog blocks until it
                 // closes, then opacity is restored.
                 this.Opacity = 0.6;
-                winType.ParentWindow = this;
-                winType.MessageStr = Message;
-                winType.ShowDialog();
+                dialog.ParentWindow = this;
+                dialog.MessageStr = Message;
+                dialog.ShowDialog();
                 this.Opacity = 1;
             }
         }
@@ -486,8 +486,7 @@ namespace TwoToOnePokerGame
                 index = -1;
             else
                 index = Players.IndexOf(player);
-            var obj = this.FindResource("ActiveCardsContainer");
-            var activeBorderStyle = obj as Style;
+            var activeBorderStyle = this.FindResource("ActiveCardsContainer") as Style;
             playerBorder0.Style = null;
             playerBorder1.Style = null;
             playerBorder2.Style = null;
@@ -651,13 +650,13 @@ namespace TwoToOnePokerGame
             for (int i = 0; i < 51; i++)
             {
                 var card = Deck[i];
-                var time = TimeSpan.FromMilliseconds(i * 100);
-                var time2 = TimeSpan.FromMilliseconds(200);
+                var beginTime = TimeSpan.FromMilliseconds(i * 100);
+                var duration = TimeSpan.FromMilliseconds(200);
                 var positionX = this.NewCardPositionX(Players[i % 3].Position);
                 var positionY = this.NewCardPositionY(Players[i % 3].Position);
                 Players[i % 3].AddSingleCard(card);
-                dealCards.Children.Add(card.GetYMoveAnimation(card.Name, time, time2, positionY));
-                dealCards.Children.Add(card.GetXMoveAnimation(card.Name, time, time2, positionX));
+                dealCards.Children.Add(card.GetYMoveAnimation(card.Name, beginTime, duration, positionY));
+                dealCards.Children.Add(card.GetXMoveAnimation(card.Name, beginTime, duration, positionX));
             }
             dealCards.Begin(this);
             LordCards.Clear();
@@ -725,10 +724,10 @@ namespace TwoToOnePokerGame
             var dealCards = new Storyboard();
             for (var j = 0; j < this.LordCards.Count; j++)
             {
-                var card1 = LordCards[j];
+                var lordCard = LordCards[j];
                 // A face-up copy stays at the bottom card's spot on the table so the bottom cards
                 // remain visible. The original card moves into the lord's hand.
-                var card = new PokerCard(card1.Suit, card1.Value)
+                var card = new PokerCard(lordCard.Suit, lordCard.Value)
                 {
                     IsFaceUp = true,
                     CanSelect = false
@@ -738,10 +737,10 @@ namespace TwoToOnePokerGame
                 Canvas.SetLeft(card, this.CenterX + (j - 1) * 150);
                 // Added before the position is computed below, so the count already includes this
                 // card.
-                this.Players[lordIndex].AddSingleCard(card1);
-                dealCards.Children.Add(card1.GetXMoveAnimation(card1.Name,
+                this.Players[lordIndex].AddSingleCard(lordCard);
+                dealCards.Children.Add(lordCard.GetXMoveAnimation(lordCard.Name,
                     TimeSpan.FromMilliseconds(j * 100), TimeSpan.FromMilliseconds(200), NewCardPositionX(Players[lordIndex].Position)));
-                dealCards.Children.Add(card1.GetYMoveAnimation(card1.Name,
+                dealCards.Children.Add(lordCard.GetYMoveAnimation(lordCard.Name,
                         TimeSpan.FromMilliseconds(j * 100), TimeSpan.FromMilliseconds(100), NewCardPositionY(Players[lordIndex].Position)));
             }
             dealCards.Begin(this);
