@@ -221,16 +221,16 @@ namespace TwoToOnePokerGame.AILib {
             List<List<PokerCard>> canPlayCards = new List<List<PokerCard>>();
             List<List<PokerCard>> trible = SearchCardsOfSameKind(handCards, 3);//找出AI手里3张相同牌的牌型,作为带牌的主牌(如"999+88"中的"999")
             List<List<PokerCard>> doubleCards = SearchCardsOfSameKind(handCards, 2);//找出AI手里所有对牌
-            foreach (List<PokerCard> single in trible) {
+            foreach (List<PokerCard> mainTribleCards in trible) {
                 foreach (List<PokerCard> pair in doubleCards) {
                     //确保找出的对牌与主牌3不等
-                    if (single[0].Value == pair[0].Value)
+                    if (mainTribleCards[0].Value == pair[0].Value)
                         continue;
 
-                    List<PokerCard> trible2 = new List<PokerCard>(single);
+                    List<PokerCard> mainTriAndPair = new List<PokerCard>(mainTribleCards);
                     //找到带牌的牌型("999+88"中的"88")
-                    trible2.AddRange(pair);
-                    canPlayCards.Add(trible2);
+                    mainTriAndPair.AddRange(pair);
+                    canPlayCards.Add(mainTriAndPair);
                 }
             }
             return canPlayCards;
