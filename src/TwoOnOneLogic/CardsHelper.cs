@@ -13,12 +13,12 @@ namespace TwoToOnePokerGame.TwoOnOneLogic {
         /// orders cards ascending.
         /// </summary>
         public static int CompareCardsByValue(PokerCard card1, PokerCard card2) {
-            int val1 = ((int)card1.Value);
-            int val2 = ((int)card2.Value);
+            int val1 = (int)card1.Value;
+            int val2 = (int)card2.Value;
             if(val1 <= (int)PokerValue.King)
-                val1 = ((int)card1.Value + 10) % 13 + 1;
+                val1 = (val1 + 10) % 13 + 1;
             if (val2 <= (int)PokerValue.King)
-                val2 = ((int)card2.Value + 10) % 13 + 1;
+                val2 = (val2 + 10) % 13 + 1;
             return ComparePokerValue(val1, val2);
         }
 

@@ -125,7 +125,7 @@ namespace TwoToOnePokerGame.TwoOnOneLogic {
             }
             if (card == null)
                 return 0;
-            if ((int)card.Value > (int)PokerValue.King)
+            if (card.Value > PokerValue.King)
                 return (int)card.Value;
             else
                 return ((int)card.Value + 10) % 13 + 1;
